@@ -78,8 +78,7 @@ public class DataManagerTest : MonoBehaviour {
             DealerNames = (string[])wrapXML.GetDealerNames().Clone();
             DealersFree = (bool[])wrapXML.GetDealersFree().Clone();
             DealersIapIds = (string[])wrapXML.GetIapIds().Clone();
-            // DownloadedData is removed again in IconsDownloaded, but DownloadedFile stays
-            // attached, so each further newer-version pass adds one more UpdateLoadingBar handler.
+            // Both handlers are removed again in IconsDownloaded.
             DownloadDataClass.DownloadedData += IconsDownloaded;
             DownloadDataClass.DownloadedFile += UpdateLoadingBar;
             DealerSelectController.instance.ShowButtonsGroup(false);
@@ -129,13 +128,14 @@ public class DataManagerTest : MonoBehaviour {
         DealerSelectController.instance.ShowLoadingBar(false);
         SaveDealersData();
         DownloadDataClass.DownloadedData -= IconsDownloaded;
+        DownloadDataClass.DownloadedFile -= UpdateLoadingBar;
     }
 
     private void UpdateLoadingBar()
     {
-        // NumOfFoldersDownloaded is set to the index before each folder, so with 4 dealers the bar
-        // reads 0, 0.25, 0.5, 0.75 and never 1.0.
-        DealerSelectController.instance.UpdateLoadingBar((float)DownloadDataClass.instance.NumOfFoldersDownloaded / (float)DealerNames.Length);
+        // NumOfFoldersDownloaded is the index of the folder just finished, so one more than it are
+        // done: with 4 dealers the bar reads 0.25, 0.5, 0.75 and 1.0.
+        DealerSelectController.instance.UpdateLoadingBar((float)(DownloadDataClass.instance.NumOfFoldersDownloaded + 1) / (float)DealerNames.Length);
     }
 
 	public void DownloadDataError(){
@@ -182,13 +182,11 @@ public class DataManagerTest : MonoBehaviour {
     {
 
         string data = PlayerPrefs.GetString("DealerNames",string.Empty);
-        // A single stored name has no "|", so it is not restored and DealerNames keeps its prior
-        // value.
-        if (data.Contains("|"))
+        if (PlayerPrefs.HasKey("DealerNames"))
             DealerNames = (string[])data.Split('|').Clone();
 
         data = PlayerPrefs.GetString("DealersIapIds", string.Empty);
-        if (data.Contains("|"))
+        if (PlayerPrefs.HasKey("DealersIapIds"))
             DealersIapIds = (string[])data.Split('|').Clone();
 
         data = PlayerPrefs.GetString("DealersFree", string.Empty);

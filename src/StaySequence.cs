@@ -28,17 +28,12 @@ public class StaySequence : IBaseSequence {
             table.FlipAllCardsFaceUp();
             yield return new WaitForSeconds(.8f);
 
-            // Dealer draws to at least 17.
-            while (table.GetDealerValue() < 17) {
+            // Dealer draws while under 17 or on a soft 17.
+            while (table.GetDealerValue() < 17 || table.DoesDealerHaveSoftSeventeen()) {
                 dealer.StartCoroutine(dealer.PlayAnimation("hit"));
                 yield return new WaitForSeconds(.5f);
                 table.DealDealerCard(true);
                 yield return new WaitForSeconds(.5f);
-            }
-            // A soft 17 gets exactly one more card, not a repeat check.
-            if (table.GetDealerValue() == 17 && table.DoesDealerHaveSoftSeventeen()) {
-                yield return dealer.StartCoroutine(dealer.PlayAnimation("hit"));
-                table.DealDealerCard(true);
             }
 
             int dealerValue = table.GetDealerValue();

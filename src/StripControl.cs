@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// The dealer's current strip level.
+/// </summary>
+public class StripControl : MonoBehaviour
+{
+	public int stripLevel;
+}
