@@ -14,7 +14,13 @@ public class DealerSelectTests : Game
 	[Fact]
 	public void TheFirstLaunchDownloadsTheDealersAndALaterOneReusesThem()
 	{
-		Launch();
+		Launch(false);
+		float bar = 0;
+		for (int i = 0; i < 100 && !Shown("Anna"); i++) {
+			EngineLoop.Frame();
+			bar = Math.Max(bar, DealerSelectController.instance.loadingBar.value);
+		}
+		Assert.Equal(1, bar);
 		Assert.True(Shown("Anna") && Shown("Lily Rose") && Shown("Vera"));
 		Assert.Equal(1, GameObject.Find("Anna/Icon").GetComponent<UITexture>().mainTexture.width);
 		Assert.True(Shown("Vera/Lock") && !Shown("Anna/Lock"));

@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Net.Sockets;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -46,21 +48,27 @@ public abstract class Game : IDisposable
 	}
 
 	/// <summary>
-	/// Starts the game as a new process would: the game's statics as at load, the scene built.
+	/// Starts the game as a new process would: the game's statics as the first launch found them,
+	/// the scene built.
 	/// </summary>
-	protected void Launch()
+	private static Dictionary<FieldInfo, object> statics;
+
+	protected void Launch(bool run = true)
 	{
-		foreach (Type type in typeof(TableController).Assembly.GetTypes()) {
-			if (type.ContainsGenericParameters)
-				continue;
-			foreach (var field in type.GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic))
-				if (!field.IsLiteral) field.SetValue(null, null);
-			type.TypeInitializer?.Invoke(null, null);
+		if (statics == null) {
+			statics = new Dictionary<FieldInfo, object>();
+			foreach (Type type in typeof(TableController).Assembly.GetTypes())
+				foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+					if (!field.IsLiteral && !type.ContainsGenericParameters)
+						statics[field] = field.GetValue(null);
 		}
+		foreach (var pair in statics)
+			pair.Key.SetValue(null, pair.Value);
 		EngineLoop.Reset();
 		Scene.Build();
 		EngineLoop.Load();
-		EngineLoop.RunUntilIdle();
+		if (run)
+			EngineLoop.RunUntilIdle();
 	}
 
 	protected void Click(string name)

@@ -95,6 +95,7 @@ public class TableTests : Game
 	[Fact]
 	public void TheTopStripLevelLeadsThroughTheMenuToTheStripShow()
 	{
+		Launch();
 		PlayerPrefs.SetInt("Anna", 475);
 		TableController table = Play();
 		Stack(table, 10, 10, 10, 9);
