@@ -101,6 +101,7 @@ public class TableController : MonoBehaviour
 
 	public void DealDealerCard(bool faceUp) {
 		GameObject obj = MakeCard(dealerHand, NextCard(), faceUp);
+		obj.name = "Dealer card";
 		obj.transform.localPosition = new Vector3(dealerCards.Count * 40, 0, 0);
 		dealerCards.Add(obj);
 	}

@@ -1,6 +1,4 @@
 // Stand-in for Unity's math types: Vector3, Quaternion (kept as Euler angles), Mathf and Random.
-using System.Globalization;
-
 namespace UnityEngine
 {
 	public struct Vector3
@@ -12,11 +10,8 @@ namespace UnityEngine
 			this.x = x; this.y = y; this.z = z;
 		}
 
-		public static Vector3 zero => new Vector3(0, 0, 0);
 		public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
 		public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
-
-		public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", x, y, z);
 	}
 
 	public struct Quaternion
@@ -35,6 +30,6 @@ namespace UnityEngine
 	public static class Random
 	{
 		static readonly System.Random rng = new System.Random();
-		public static int Range(int min, int maxExclusive) => maxExclusive <= min ? min : rng.Next(min, maxExclusive);
+		public static int Range(int min, int maxExclusive) => rng.Next(min, maxExclusive);
 	}
 }

@@ -25,9 +25,7 @@ namespace UnityEngine
 
 		public static T Instantiate<T>(T original, Transform parent) where T : Object
 		{
-			if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
-			var go = original as GameObject ?? (original as Component)?.gameObject;
-			if (go == null) return (T)original.MemberwiseClone();
+			var go = original as GameObject ?? (original as Component).gameObject;
 			var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
 			var copied = new List<Component>();
 			var copy = CopyTree(go, map, copied);
@@ -103,7 +101,6 @@ namespace UnityEngine
 				c.gameObject?.components.Remove(c);
 				c.destroyed = true;
 			}
-			else if (obj != null) obj.destroyed = true;
 			EngineLoop.DropRoutines();
 		}
 

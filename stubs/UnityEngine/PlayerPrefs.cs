@@ -1,6 +1,5 @@
 // Stand-in for Unity's PlayerPrefs: ints and strings kept in PlayerPrefs.json in Application.persistentDataPath,
 // written on every change so a later launch reads them.
-using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text.Json;
@@ -24,11 +23,7 @@ namespace UnityEngine
 			{
 				if (data != null) return data;
 				file = Path.Combine(Application.persistentDataPath, "PlayerPrefs.json");
-				try { if (File.Exists(file)) data = JsonSerializer.Deserialize<Data>(File.ReadAllText(file)); }
-				catch (Exception ex) { Debug.LogError("PlayerPrefs: unreadable " + file + ": " + ex.Message); }
-				data = data ?? new Data();
-				data.Ints = data.Ints ?? new Dictionary<string, int>();
-				data.Strings = data.Strings ?? new Dictionary<string, string>();
+				data = File.Exists(file) ? JsonSerializer.Deserialize<Data>(File.ReadAllText(file)) : new Data();
 				return data;
 			}
 		}
@@ -43,7 +38,6 @@ namespace UnityEngine
 		public static void Save()
 		{
 			var d = D;
-			Directory.CreateDirectory(Path.GetDirectoryName(file));
 			File.WriteAllText(file, JsonSerializer.Serialize(d, new JsonSerializerOptions { WriteIndented = true }));
 		}
 

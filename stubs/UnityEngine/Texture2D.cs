@@ -20,7 +20,7 @@ namespace UnityEngine
 		// True for PNG data (width and height from IHDR, big-endian at bytes 16..23); false, size unchanged, otherwise.
 		public bool LoadImage(byte[] data)
 		{
-			if (data == null || data.Length < 24) return false;
+			if (data.Length < 24) return false;
 			for (int i = 0; i < signature.Length; i++)
 				if (data[i] != signature[i]) return false;
 			width = BigEndian(data, 16);

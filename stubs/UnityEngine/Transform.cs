@@ -13,8 +13,6 @@ namespace UnityEngine
 		public void SetParent(Transform p)
 		{
 			if (p == par) return;
-			for (var t = p; t != null; t = t.par)
-				if (t == this) throw new System.InvalidOperationException("SetParent would make a cycle");
 			par?.children.Remove(this);
 			par = p;
 			p?.children.Add(this);

@@ -1,7 +1,6 @@
 // Stand-in for Unity's WWW: a real, synchronous HTTP GET, done when constructed. WWW_HOST (such as
 // http://127.0.0.1:8765) replaces the scheme and host of every URL.
 using System;
-using System.Net;
 using System.Net.Http;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -32,14 +31,11 @@ namespace UnityEngine
 						text = Encoding.UTF8.GetString(bytes);
 						bytesDownloaded = bytes.Length;
 					}
-					else error = ((int)resp.StatusCode + " " + Phrase(resp.StatusCode)).Trim();
+					else error = (int)resp.StatusCode + " " + resp.ReasonPhrase;
 				}
 			}
 			catch (Exception ex) { error = ex.Message; }
 			isDone = true;
 		}
-
-		// "NotFound" -> "Not Found"
-		static string Phrase(HttpStatusCode code) => Enum.IsDefined(code) ? Regex.Replace(code.ToString(), "(?<=[a-z])(?=[A-Z])", " ") : "";
 	}
 }
