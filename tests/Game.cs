@@ -38,6 +38,8 @@ public abstract class Game : IDisposable
 		int port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
 		listener.Stop();
 		server = Process.Start(new ProcessStartInfo("python3", $"-m http.server --bind 127.0.0.1 --directory \"{content}\" {port}") { RedirectStandardError = true, RedirectStandardOutput = true });
+		server.BeginErrorReadLine();
+		server.BeginOutputReadLine();
 		for (int i = 0; i < 100; i++) {
 			try { new TcpClient("127.0.0.1", port).Dispose(); break; } catch (SocketException) { System.Threading.Thread.Sleep(50); }
 		}
@@ -47,12 +49,12 @@ public abstract class Game : IDisposable
 		Console.SetOut(log);
 	}
 
+	private static Dictionary<FieldInfo, object> statics;
+
 	/// <summary>
 	/// Starts the game as a new process would: the game's statics as the first launch found them,
 	/// the scene built.
 	/// </summary>
-	private static Dictionary<FieldInfo, object> statics;
-
 	protected void Launch(bool run = true)
 	{
 		if (statics == null) {
