@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 
 /// <summary>
@@ -24,6 +25,13 @@ public class DealerConfig
 	public DealerConfig(string dealerName)
 	{
 		name = dealerName;
+	}
+
+	/// <summary>
+	/// Where the dealer's icon and Videos folder are downloaded to.
+	/// </summary>
+	public string DataPath {
+		get { return Path.Combine(Application.persistentDataPath, name.Replace(" ", string.Empty)); }
 	}
 
 	public int FilesDownloaded {

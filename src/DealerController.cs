@@ -39,8 +39,7 @@ public class DealerController : MonoBehaviour
 	}
 
 	public IEnumerator PlayAnimation(string clip) {
-		string folder = Path.Combine(Application.persistentDataPath, dealerConfig.name.Replace(" ", string.Empty));
-		videoPlayer.url = Path.Combine(Path.Combine(folder, "Videos"), clip + ".mp4");
+		videoPlayer.url = Path.Combine(Path.Combine(dealerConfig.DataPath, "Videos"), clip + ".mp4");
 		videoPlayer.SetDirectAudioVolume(0, TableController.voiceVol);
 		videoPlayer.Play();
 		while (videoPlayer.isPlaying)

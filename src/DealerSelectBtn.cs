@@ -17,7 +17,7 @@ public class DealerSelectBtn : MonoBehaviour
 	void Awake() {
 		config = new DealerConfig(name);
 		nameLabel.text = name;
-		string iconPath = Path.Combine(Path.Combine(Application.persistentDataPath, name.Replace(" ", string.Empty)), "icon.png");
+		string iconPath = Path.Combine(config.DataPath, "icon.png");
 		Texture2D texture = new Texture2D(2, 2);
 		if (File.Exists(iconPath) && texture.LoadImage(File.ReadAllBytes(iconPath)))
 			icon.mainTexture = texture;
@@ -91,7 +91,7 @@ public class DealerSelectBtn : MonoBehaviour
 	}
 
 	public void DeleteDealerData() {
-		string videos = Path.Combine(Path.Combine(Application.persistentDataPath, name.Replace(" ", string.Empty)), "Videos");
+		string videos = Path.Combine(config.DataPath, "Videos");
 		if (Directory.Exists(videos))
 			Directory.Delete(videos, true);
 		config.FilesDownloaded = 0;
