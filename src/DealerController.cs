@@ -33,7 +33,7 @@ public class DealerController : MonoBehaviour
 		dealerConfig = config;
 		table.bankNum = PlayerPrefs.GetInt(config.name, 100);
 		table.betNum = 0;
-		stripControl.stripLevel = Mathf.Min(table.bankNum / 100, DealerConfig.maxStripLevel);
+		stripControl.stripLevel = StripLevel(table.bankNum);
 		isDealerSelectShown = false;
 		table.HandleSequence(new BetSequence());
 	}
@@ -47,11 +47,18 @@ public class DealerController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// One strip level per 100 chips in the bank, up to the maximum; a change plays its clip.
+	/// One strip level per 100 chips in the bank, up to the maximum.
+	/// </summary>
+	private int StripLevel(int bank) {
+		return Mathf.Min(bank / 100, DealerConfig.maxStripLevel);
+	}
+
+	/// <summary>
+	/// Follows the bank with the strip level; a change plays its clip.
 	/// </summary>
 	public IEnumerator HandleStripSequence() {
 		TableController table = TableController.Get();
-		int newStripLevel = Mathf.Min(table.bankNum / 100, DealerConfig.maxStripLevel);
+		int newStripLevel = StripLevel(table.bankNum);
 		if (newStripLevel != stripControl.stripLevel) {
 			stripControl.stripLevel = newStripLevel;
 			yield return StartCoroutine(PlayAnimation("strip_" + newStripLevel));

@@ -56,7 +56,7 @@ public class DealerSelectBtn : MonoBehaviour
 		DealerSelectController.instance.selectedDealer = name;
 		DownloadDataClass.DownloadedFile += UpdateLoadingBar;
 		DownloadDataClass.DownloadedData += Downloaded;
-		DownloadDataClass.DownloadError += DownloadFailed;
+		DownloadDataClass.DownloadError += StopListening;
 		DealerSelectController.instance.ShowButtonsGroup(false);
 		DealerSelectController.instance.ShowLoadingBar(true);
 		DownloadDataClass.instance.StartCoroutine(DownloadDataClass.instance.DownloadVideos(name, "Videos", config.clips, config));
@@ -66,10 +66,13 @@ public class DealerSelectBtn : MonoBehaviour
 		DealerSelectController.instance.UpdateLoadingBar((float)DownloadDataClass.instance.NumOfFilesDownloaded / DownloadDataClass.instance.NumOfFilesTotal);
 	}
 
+	/// <summary>
+	/// Ends a download, done or failed: the buttons come back.
+	/// </summary>
 	private void StopListening() {
 		DownloadDataClass.DownloadedFile -= UpdateLoadingBar;
 		DownloadDataClass.DownloadedData -= Downloaded;
-		DownloadDataClass.DownloadError -= DownloadFailed;
+		DownloadDataClass.DownloadError -= StopListening;
 		DealerSelectController.instance.ShowLoadingBar(false);
 		DealerSelectController.instance.ShowButtonsGroup(true);
 	}
@@ -77,10 +80,6 @@ public class DealerSelectBtn : MonoBehaviour
 	private void Downloaded() {
 		StopListening();
 		TutorialManager.Instance.ShowTutorial(1, deleteBtn.GetComponent<UIButton>(), true);
-	}
-
-	private void DownloadFailed() {
-		StopListening();
 	}
 
 	/// <summary>
