@@ -78,7 +78,8 @@ public class DataManagerTest : MonoBehaviour {
             DealerNames = (string[])wrapXML.GetDealerNames().Clone();
             DealersFree = (bool[])wrapXML.GetDealersFree().Clone();
             DealersIapIds = (string[])wrapXML.GetIapIds().Clone();
-            // Both handlers are removed again in IconsDownloaded.
+            // Both handlers are removed again in IconsDownloaded, or in DownloadDataError when the
+            // pass fails.
             DownloadDataClass.DownloadedData += IconsDownloaded;
             DownloadDataClass.DownloadedFile += UpdateLoadingBar;
             DealerSelectController.instance.ShowButtonsGroup(false);
@@ -139,6 +140,8 @@ public class DataManagerTest : MonoBehaviour {
     }
 
 	public void DownloadDataError(){
+		DownloadDataClass.DownloadedData -= IconsDownloaded;
+		DownloadDataClass.DownloadedFile -= UpdateLoadingBar;
 		if(!isIconsLoaded)
             DownloadErrorPanel.Instance.ShowPanel("Please connect to the Internet to download dealers data.", true);
 	}

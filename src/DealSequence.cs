@@ -50,13 +50,13 @@ public class DealSequence : IBaseSequence
 		
 		
 		
-		// player hits blackjack and dealer doesn't have 10 as first card
-		if(playerValue==21 && !table.IsDealerFirstCard_10_or_Face()){
+		// player hits blackjack, dealer doesn't have 10 as first card and hasn't 21 either
+		if(playerValue==21 && !table.IsDealerFirstCard_10_or_Face() && dealerValue!=21){
 			yield return new WaitForSeconds(0.1f);
 			table.HandleWin(1.5f, true);
 		} else
-			// player hits blackjack and dealer has J Q K or 10
-			if(playerValue==21 && table.IsDealerFirstCard_10_or_Face()){
+			// player hits blackjack and dealer has J Q K or 10 first, or 21 with an ace first
+			if(playerValue==21){
 			
 			
 			// Both at 21 is a push; otherwise the player's blackjack pays 1.5 after the reveal.

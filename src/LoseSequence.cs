@@ -33,7 +33,7 @@ public class LoseSequence : IBaseSequence {
 
             // The stake stays with the house, so it just leaves the bet; a doubled hand holds
             // twice firstBetNum (e.g. 50 doubled removes 100).
-            table.betNum -= table.firstBetNum * (table.isDoubledDown[table.playerHandIndex] ? 2 : 1);
+            table.betNum -= table.firstBetNum * (table.isDoubledDown[m_handIndex] ? 2 : 1);
 
             if (m_busted) {
                 yield return new WaitForSeconds(0.5f);
@@ -65,7 +65,7 @@ public class LoseSequence : IBaseSequence {
             // to wait for, so the round ends here.
             if (m_passthrough || table.playerCards.Count == 1) {
 
-                table.betNum -= table.firstBetNum * (table.isDoubledDown[table.playerHandIndex] ? 2 : 1);
+                table.betNum -= table.firstBetNum * (table.isDoubledDown[m_handIndex] ? 2 : 1);
 
                 // One strip level per 100 chips in the bank, e.g. 350 chips gives level 3.
                 int newStripLevel = table.bankNum / 100;

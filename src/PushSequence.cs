@@ -20,13 +20,13 @@ public class PushSequence : IBaseSequence {
         // settles.
         if (m_handIndex < table.playerCards.Count - 1) {
             // The stake goes back to the bank unchanged, doubled if the hand was doubled down.
-            table.bankNum += table.firstBetNum * (table.isDoubledDown[table.playerHandIndex] ? 2 : 1);
-            table.betNum -= table.firstBetNum * (table.isDoubledDown[table.playerHandIndex] ? 2 : 1);
+            table.bankNum += table.firstBetNum * (table.isDoubledDown[m_handIndex] ? 2 : 1);
+            table.betNum -= table.firstBetNum * (table.isDoubledDown[m_handIndex] ? 2 : 1);
         }
 
         if (m_handIndex == table.playerCards.Count - 1) {
-            table.bankNum += table.firstBetNum * (table.isDoubledDown[table.playerHandIndex] ? 2 : 1);
-            table.betNum -= table.firstBetNum * (table.isDoubledDown[table.playerHandIndex] ? 2 : 1);
+            table.bankNum += table.firstBetNum * (table.isDoubledDown[m_handIndex] ? 2 : 1);
+            table.betNum -= table.firstBetNum * (table.isDoubledDown[m_handIndex] ? 2 : 1);
             yield return table.StartCoroutine(table.DetermineAnimation(m_blackjack, false, false));
             yield return new WaitForSeconds(0.5f);
             table.ClearTable();

@@ -28,8 +28,8 @@ public class WinSequence : IBaseSequence {
         }
 
         // Stake plus winnings go to the bank, both doubled for a doubled-down hand.
-        table.bankNum += (table.firstBetNum + (int)winAmount) * (table.isDoubledDown[table.playerHandIndex] ? 2 : 1);
-        table.betNum -= table.firstBetNum * (table.isDoubledDown[table.playerHandIndex] ? 2 : 1);
+        table.bankNum += (table.firstBetNum + (int)winAmount) * (table.isDoubledDown[m_handIndex] ? 2 : 1);
+        table.betNum -= table.firstBetNum * (table.isDoubledDown[m_handIndex] ? 2 : 1);
 
         if (m_handIndex == table.playerCards.Count - 1) {
             int newStripLevel = table.bankNum / 100;

@@ -49,6 +49,11 @@ public class TableTests : Game
 		Assert.Equal(50, table.bankNum);
 		Assert.Equal(25, table.betNum);
 		Assert.True(Played("push"));
+
+		// The dealer's ace up and a king face down: still two blackjacks.
+		Stack(table, 10, 1, 1, 13);
+		Click("Deal");
+		Assert.Equal(50, table.bankNum);
 	}
 
 	[Fact]
