@@ -75,9 +75,9 @@ public class DataManagerTest : MonoBehaviour {
         if (wrapXML.dataVersion > curVer)
         {
             newVer = wrapXML.dataVersion;
-            DealerNames = (string[])wrapXML.GetDealerNames().Clone();
-            DealersFree = (bool[])wrapXML.GetDealersFree().Clone();
-            DealersIapIds = (string[])wrapXML.GetIapIds().Clone();
+            DealerNames = wrapXML.GetDealerNames();
+            DealersFree = wrapXML.GetDealersFree();
+            DealersIapIds = wrapXML.GetIapIds();
             // Both handlers are removed again in IconsDownloaded, or in DownloadDataError when the
             // pass fails.
             DownloadDataClass.DownloadedData += IconsDownloaded;
@@ -136,7 +136,7 @@ public class DataManagerTest : MonoBehaviour {
     {
         // NumOfFoldersDownloaded is the index of the folder just finished, so one more than it are
         // done: with 4 dealers the bar reads 0.25, 0.5, 0.75 and 1.0.
-        DealerSelectController.instance.UpdateLoadingBar((float)(DownloadDataClass.instance.NumOfFoldersDownloaded + 1) / (float)DealerNames.Length);
+        DealerSelectController.instance.UpdateLoadingBar((float)(DownloadDataClass.instance.NumOfFoldersDownloaded + 1) / DealerNames.Length);
     }
 
 	public void DownloadDataError(){
@@ -186,11 +186,11 @@ public class DataManagerTest : MonoBehaviour {
 
         string data = PlayerPrefs.GetString("DealerNames",string.Empty);
         if (PlayerPrefs.HasKey("DealerNames"))
-            DealerNames = (string[])data.Split('|').Clone();
+            DealerNames = data.Split('|');
 
         data = PlayerPrefs.GetString("DealersIapIds", string.Empty);
         if (PlayerPrefs.HasKey("DealersIapIds"))
-            DealersIapIds = (string[])data.Split('|').Clone();
+            DealersIapIds = data.Split('|');
 
         data = PlayerPrefs.GetString("DealersFree", string.Empty);
         // The string length sets the array size, e.g. "101" gives three dealers with the first and

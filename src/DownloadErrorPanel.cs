@@ -24,11 +24,11 @@ public class DownloadErrorPanel : MonoBehaviour {
 	/// </summary>
 	public void ShowPanel(string text, bool retry = false){
 		if (retry) {
-			okBtn.gameObject.SetActive (false);
-			retryBtn.gameObject.SetActive (true);
+			okBtn.SetActive (false);
+			retryBtn.SetActive (true);
 		} else {
-			okBtn.gameObject.SetActive (true);
-			retryBtn.gameObject.SetActive (false);
+			okBtn.SetActive (true);
+			retryBtn.SetActive (false);
 		}
 		descriptionLabel.text = text;
 		gameObject.SetActive(true);

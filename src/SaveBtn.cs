@@ -12,7 +12,7 @@ public class SaveBtn : MonoBehaviour
 
 	void Update(){
 		// Saving is offered only below the strip threshold of maxStripLevel times 100.
-		GetComponent<UIButton>().isEnabled = (tableControl.canShowMenuBtns && tableControl.bankNum < DealerConfig.maxStripLevel*100) ? true : false;
+		GetComponent<UIButton>().isEnabled = tableControl.canShowMenuBtns && tableControl.bankNum < DealerConfig.maxStripLevel*100;
 	}
 
     void OnClick()

@@ -51,7 +51,7 @@ public class StaySequence : IBaseSequence {
                     table.HandlePush(false);
                 } else {
                     // Passthrough is true here so LoseSequence does not reopen hand options.
-                    table.HandleLose(false, (playerValue > 21), true);
+                    table.HandleLose(false, playerValue > 21, true);
                 }
                 yield return new WaitForSeconds(.1f);
             }

@@ -8,7 +8,7 @@ public class StripShowBtn : MonoBehaviour {
 	void Update(){
 		// Enabled only once the bank reaches maxStripLevel times 100, the point where SaveBtn
 		// turns off.
-		GetComponent<UIButton>().isEnabled = (tableControl.canShowMenuBtns && tableControl.bankNum >= DealerConfig.maxStripLevel*100) ? true : false;
+		GetComponent<UIButton>().isEnabled = tableControl.canShowMenuBtns && tableControl.bankNum >= DealerConfig.maxStripLevel*100;
 	}
 
     void OnClick()
