@@ -65,9 +65,8 @@ public class DataManagerTest : MonoBehaviour {
 		}
 		
 		Debug.Log (www.text);
-		string st = www.text;
-		Debug.Log (st);
-        WraperXML wrapXML = WraperXML.LoadFromText(st);
+		Debug.Log (www.text);
+        WraperXML wrapXML = WraperXML.LoadFromText(www.text);
         Debug.Log(wrapXML.dataVersion);
 
         // Only a strictly newer dataVersion triggers a download; equal or older versions keep the
@@ -248,8 +247,7 @@ public class DataManagerTest : MonoBehaviour {
             string[] dealerNames = new string[dealersData.Length];
 			
 			for(int i=0;i<dealersData.Length;i++){
-				string name = dealersData[i].name;
-				dealerNames[i] = name;
+				dealerNames[i] = dealersData[i].name;
 			}
 			
             return dealerNames;
@@ -262,8 +260,7 @@ public class DataManagerTest : MonoBehaviour {
             for (int i = 0; i < dealersData.Length; i++)
             {
                 // A dealer with no IAP id counts as free.
-                bool free = string.IsNullOrEmpty(dealersData[i].iapId);
-                dealersFree[i] = free;
+                dealersFree[i] = string.IsNullOrEmpty(dealersData[i].iapId);
             }
 
             return dealersFree;
@@ -275,8 +272,7 @@ public class DataManagerTest : MonoBehaviour {
 
             for (int i = 0; i < dealersData.Length; i++)
             {
-                string s = dealersData[i].iapId;
-                iapIds[i] = s;
+                iapIds[i] = dealersData[i].iapId;
             }
 
             return iapIds;

@@ -55,7 +55,7 @@ public class SplitSequence : IBaseSequence {
         yield return new WaitForSeconds(0.1f);
         table.DealPlayerCard(true);
         yield return new WaitForSeconds(0.9f);
-        table.playerHandIndex = table.playerHandIndex + 1;
+        table.playerHandIndex++;
         table.DealPlayerCard(true);
         yield return new WaitForSeconds(1.5f);
         table.playerHandIndex = tempIndex;

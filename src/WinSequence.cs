@@ -32,7 +32,6 @@ public class WinSequence : IBaseSequence {
         table.betNum -= table.firstBetNum * (table.isDoubledDown[m_handIndex] ? 2 : 1);
 
         if (m_handIndex == table.playerCards.Count - 1) {
-            int newStripLevel = table.bankNum / 100;
             yield return table.StartCoroutine(table.DetermineAnimation(m_blackjack, false, false));
             yield return new WaitForSeconds(0.5f);
             table.ClearTable();
