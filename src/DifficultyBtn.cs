@@ -2,15 +2,11 @@ using UnityEngine;
 
 public class DifficultyBtn : MonoBehaviour
 {
+	public bool isNormal;
+
 	/// <summary>
 	/// Sets the table's normal or other mode on click.
 	/// </summary>
-	public DifficultyBtn ()
-	{
-	}
-
-	public bool isNormal;
-
 	private void OnClick(){
 		TableController.Get().isNormalMode = isNormal;
 	}

@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class SaveBtn : MonoBehaviour
 {
-	public SaveBtn ()
-	{
-	}
-
 	public GameObject menu;
 	public DealerController dealerControl;
 	public TableController tableControl;

@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class SoundBtn : MonoBehaviour
 {
-	public SoundBtn ()
-	{
-	}
-
 	public bool isOn;
 	public bool isMusic;
 	

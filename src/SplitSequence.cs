@@ -7,9 +7,6 @@ using UnityEngine;
 /// </summary>
 public class SplitSequence : IBaseSequence {
 
-    public SplitSequence() {
-    }
-
     public IEnumerator DoSequence() {
 
         TableController table = TableController.Get();

@@ -6,9 +6,6 @@ using UnityEngine;
 /// </summary>
 public class StaySequence : IBaseSequence {
 
-    public StaySequence() {
-    }
-
     public IEnumerator DoSequence() {
 
         TableController table = TableController.Get();
