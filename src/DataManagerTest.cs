@@ -133,9 +133,9 @@ public class DataManagerTest : MonoBehaviour {
 
     private void UpdateLoadingBar()
     {
-        // NumOfFoldersDownloaded is the index of the folder just finished, so one more than it are
+        // CurrentFolderIndex is the index of the folder just finished, so one more than it are
         // done: with 4 dealers the bar reads 0.25, 0.5, 0.75 and 1.0.
-        DealerSelectController.instance.UpdateLoadingBar((float)(DownloadDataClass.instance.NumOfFoldersDownloaded + 1) / DealerNames.Length);
+        DealerSelectController.instance.UpdateLoadingBar((float)(DownloadDataClass.instance.CurrentFolderIndex + 1) / DealerNames.Length);
     }
 
 	public void DownloadDataError(){

@@ -28,9 +28,9 @@ public class DownloadDataClass : MonoBehaviour
 	}
 	public int NumOfFilesDownloaded{get{return numOfFilesDownloaded;}}
 	/// <summary>
-	/// Holds the index of the icon folder in progress, not a count of finished folders.
+	/// The index of the icon folder in progress.
 	/// </summary>
-	public int NumOfFoldersDownloaded;
+	public int CurrentFolderIndex;
 
     private DealerConfig currentDealer;
 
@@ -81,7 +81,7 @@ public class DownloadDataClass : MonoBehaviour
 		for(int i = 0; i<names.Length;i++){
 		    downloadPath = string.Empty;
 			folderName = names[i];
-			NumOfFoldersDownloaded = i;
+			CurrentFolderIndex = i;
 			yield return StartCoroutine(Downloading());
 			if(errorCode != 0){
                 DataManagerTest.instance.DownloadDataError();
