@@ -65,8 +65,9 @@ public class DataManagerTest : MonoBehaviour {
 		}
 		
 		Debug.Log (www.text);
-		Debug.Log (www.text);
-        WraperXML wrapXML = WraperXML.LoadFromText(www.text);
+		string st = www.text;
+		Debug.Log (st);
+        WraperXML wrapXML = WraperXML.LoadFromText(st);
         Debug.Log(wrapXML.dataVersion);
 
         // Only a strictly newer dataVersion triggers a download; equal or older versions keep the
